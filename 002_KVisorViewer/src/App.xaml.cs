@@ -30,6 +30,9 @@ namespace K_Visor_Viewer
             splashScreen.Show(true, true);
 
             WorkWithXml.CreateCategoriesXmlIfNotExists();
+
+            _cursorTimer.Elapsed += CursorTimerElapsed;
+            _cursorTimer.Start();
         }
 
         public void OnLoads()

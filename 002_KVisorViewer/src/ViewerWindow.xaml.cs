@@ -53,7 +53,7 @@ namespace K_Visor_Viewer
         public static KinectSensorChooser SensorChooser;
         public static Timer IdleTimer;
 
-        public static Language LanguagePopups = Language.Undefined;
+        public static Language LanguagePopups = K_Visor_Libs.Language.Undefined;
         public static int Hints = -1;
         private int _first;
         private readonly XmlDocument _languageViewerData;
@@ -82,7 +82,7 @@ namespace K_Visor_Viewer
                 if (_instance != null)
                     return _instance;
 
-                if (SensorChooser == null || IdleTimer == null || LanguagePopups == Language.Undefined || Hints == -1)
+                if (SensorChooser == null || IdleTimer == null || LanguagePopups == K_Visor_Libs.Language.Undefined || Hints == -1)
                     throw new Exception("Call 'Instantiate' method first");
 
                 _instance = new ViewerWindow();

@@ -12,9 +12,10 @@ namespace K_Visor_Libs.Controls
     public partial class StylizedButton
     {
         /// <summary>
-        /// Флаг, был ли изменен параметр Source
+        /// Свойство-зависимость текста кнопки
         /// </summary>
-        private static bool _wasChanged;
+        public static readonly DependencyProperty SourceProperty =
+            DependencyProperty.Register("Source", typeof(string), typeof(StylizedButton), new PropertyMetadata(SourcePropertyChanged));
 
         /// <summary>
         /// Цвет текста в ненажатом состоянии
@@ -29,6 +30,15 @@ namespace K_Visor_Libs.Controls
         public StylizedButton()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Текст кнопки, показываемый стилизованной надписью
+        /// </summary>
+        public string Source
+        {
+            get { return (string)GetValue(SourceProperty); }
+            set { SetValue(SourceProperty, value); }
         }
 
         /// <summary>
@@ -54,15 +64,6 @@ namespace K_Visor_Libs.Controls
         /// <param name="args">Параметры события свойства-зависимости</param>
         private static void SourcePropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            // The flag is static and shared by every button: it skips exactly one change after
-            // each applied one, so the next source change on any button is ignored.
-            if (_wasChanged)
-            {
-                _wasChanged = false;
-                return;
-            }
-
-            _wasChanged = true;
             // The button's content is replaced with a styled label that shows the new value of the
             // source property.
             Label label = new Label()

@@ -12,8 +12,8 @@ namespace K_Visor_Libs.SecurityService
         public static string EncryptKey =
             "<RSAKeyValue>" +
               "<Modulus>" +
-                "1d05m1WK3AElfmA7nk2oz3A20GJ2AKuQXl0pYIPvwXmeHpyh7sj2+k49tEG9dYWAeVeg7lZYLL1ZtEdnIderTLsOexOEoEbIYsI5lB0c7RYMsNodnJdhq2mtIsotk75uxNuAV6" +
-                "xwB9e9uYpVLo6ClLCnMxCtJNUuf4THTsQbuX8=" +
+                "qWN9UvgE/8/P/0HqFb2+CvOUr036nae/nTkOmO238XQVoaVM16nbV24bb+SXUU4tqC67X3JzM6Dp6ruxSjGG8nfObeni77OjhO/zEQspR1Sv7HAp+Ye/Vcnf7/GmhbFZnJRWxK" +
+                "00PZqUONyjZu2t2ADVQWCnA1zGQA3SCo376rc=" +
               "</Modulus>" +
               "<Exponent>AQAB</Exponent>" +
             "</RSAKeyValue>";
@@ -24,27 +24,27 @@ namespace K_Visor_Libs.SecurityService
         public static string DecryptKey =
             "<RSAKeyValue>" +
               "<Modulus>" +
-                "1d05m1WK3AElfmA7nk2oz3A20GJ2AKuQXl0pYIPvwXmeHpyh7sj2+k49tEG9dYWAeVeg7lZYLL1ZtEdnIderTLsOexOEoEbIYsI5lB0c7RYMsNodnJdhq2mtIsotk75uxNuAV6" +
-                "xwB9e9uYpVLo6ClLCnMxCtJNUuf4THTsQbuX8=" +
+                "qWN9UvgE/8/P/0HqFb2+CvOUr036nae/nTkOmO238XQVoaVM16nbV24bb+SXUU4tqC67X3JzM6Dp6ruxSjGG8nfObeni77OjhO/zEQspR1Sv7HAp+Ye/Vcnf7/GmhbFZnJRWxK" +
+                "00PZqUONyjZu2t2ADVQWCnA1zGQA3SCo376rc=" +
               "</Modulus>" +
               "<Exponent>AQAB</Exponent>" +
               "<P>" +
-                "PRIVATE_KEY_P_PLACEHOLDER" +
+                "rNScwklj4zGEw7qCL0YRiONsX82FQoAVaaMQgW6SMmxrIeAdooQd2eQLfL2gNy5+t2hmaUvGetXYG/rLIm+rVQ==" +
               "</P>" +
               "<Q>" +
-                "PRIVATE_KEY_Q_PLACEHOLDER" +
+                "+ubdBzBeRD2rNyFWM0ukwIDjlF7k0Lp6HCTWRwQqfZc0gZjM4qAdrxCu4BGFDSdgvq73U+BFSmXwYCQda4z12w==" +
               "</Q>" +
               "<DP>" +
-                "PRIVATE_KEY_DP_PLACEHOLDER" +
+                "C0VqW7lRjFWEZQdayh51skmynaTXlfiobNU3lFlTq3oqmnD1Pc4D7FvU6/Op6S9dEDT8yM0qSoR7rYdzi/FgaQ==" +
               "</DP>" +
               "<DQ>" +
-                "PRIVATE_KEY_DQ_PLACEHOLDER" +
+                "BpHM78dAcKD8vrDMxQMSCUhWrSfe7eg0ElCUm79sLWWsJkiN9NEkddUF/y/2P+XsDpIeP7/7kHsi1CGd85b5SQ==" +
               "</DQ>" +
               "<InverseQ>" +
-                "PRIVATE_KEY_INVERSEQ_PLACEHOLDER" +
+                "lc9z0l5CoCUYrlKrjX2pkZKCfkIXFzLzJFjmLLK9JxpPekPrJ5hTItkt6I663NmrR0GfsqhMPAakf2pG/mj68w==" +
               "</InverseQ>" +
               "<D>" +
-                "PRIVATE_KEY_D_PLACEHOLDER" +
+                "D2eE1i7IBZuYhtYvu5pt1gEg3HBzAjNnMZ0mvrGfsM2lyfWGb3Z7BBB3Xk2jlTlO3aSiVaPK5j8UBsza6qxmYTALCTiJWCMP/0nqurRaVE56qdh8zrcB/CXlKbAdjYIZl88v3c8W5ZlEr/RgETidT3UOn80WOb4GUalmaQkm5kE=" +
               "</D>" +
             "</RSAKeyValue>";
     }
