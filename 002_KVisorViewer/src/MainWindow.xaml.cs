@@ -104,11 +104,10 @@ namespace K_Visor_Viewer
                         Content = entry.ChildNodes[0].InnerText,
                         FontSize = ScreenResolutionSettings.CoverButtonFontSize
                     };
-                    var shownEntry = entry;
                     button.Click += (sender, args) =>
                     {
                         TutorialPopupMap.Instance.FinishHelpStep(TutorialPopupMap.MapStep.Step3Push);
-                        OpenViewer(shownEntry, false);
+                        OpenViewer(entry, false);
                     };
                     EntriesPanel.Children.Add(button);
                 }
