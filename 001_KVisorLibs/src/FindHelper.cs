@@ -19,11 +19,15 @@ namespace K_Visor_Libs
         public static DependencyObject FindChildByType(DependencyObject parent, Type type)
         {
             // Before the first layout a control's content is only its logical child, so both trees
-            // are searched.
+            // are searched; a child of both, such as a panel's, is searched once.
             var children = LogicalTreeHelper.GetChildren(parent).OfType<DependencyObject>().ToList();
             if (parent is Visual)
                 for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
-                    children.Add(VisualTreeHelper.GetChild(parent, i));
+                {
+                    var child = VisualTreeHelper.GetChild(parent, i);
+                    if (!children.Contains(child))
+                        children.Add(child);
+                }
 
             foreach (var child in children)
             {
