@@ -166,6 +166,9 @@ namespace K_Visor_Viewer
 
             VPlayer.Source = null;
             VPlayer.Stop();
+            // An idle slideshow left running would keep sliding and close the viewer at its end.
+            if (_slideGallery != null)
+                _slideGallery.StopSlide();
 
             Hide();
             if (zoomI.Source != null)
@@ -309,7 +312,7 @@ namespace K_Visor_Viewer
                     if (File.Exists(nodeContent))
                     {
                         VPlayer.BeginInit();
-                        VPlayer.Source = new Uri(nodeContent, UriKind.Relative);
+                        VPlayer.Source = new Uri(nodeContent, UriKind.RelativeOrAbsolute);
                         VPlayer.EndInit();
                         VPlayer.Play();
 
@@ -321,7 +324,7 @@ namespace K_Visor_Viewer
                 }
                 catch (Exception)
                 {
-                    //ignored
+                    ShowCloseViewerButton();
                 }
             }
                 //IMAGES

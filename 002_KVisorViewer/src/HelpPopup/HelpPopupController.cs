@@ -167,18 +167,17 @@ namespace K_Visor_Viewer.HelpPopup
             set
             {
                 _countCompletedAnimation = value;
-                // Fires only when the count equals the popup count exactly and every popup holds
-                // the same visibility; otherwise the count is not reset and keeps growing past the
-                // popup count, so this check never succeeds again.
+                // The count starts again each time it reaches the popup count; the event fires
+                // only when every popup then holds the same visibility.
                 if (_countCompletedAnimation == HelpPopupCollection.Count)
                 {
                     // Index 0 throws on an empty collection, but the count can never equal zero
                     // after an increment, so this line is reached only with popups present.
                     var firstPopupVis = HelpPopupCollection[0].CurrentVisibility;
                     var allEqualsFirst = HelpPopupCollection.Aggregate(true, (current, helpPopup) => current & helpPopup.CurrentVisibility == firstPopupVis);
+                    _countCompletedAnimation = 0;
                     if (allEqualsFirst)
                     {
-                        _countCompletedAnimation = 0;
                         AllAnimationCompleted(firstPopupVis);
                     }
                 }

@@ -114,7 +114,7 @@ namespace K_Visor_Viewer.HelpPopup
                     image.BeginInit();
                     // Pack URI into this assembly's Images folder; the file must be built in as a
                     // resource or loading fails.
-                    image.UriSource = new Uri("pack://application:,,,/K-Visor_Viewer;component//Images/" + imageName, UriKind.RelativeOrAbsolute);
+                    image.UriSource = new Uri("pack://application:,,,/K-Visor_Viewer;component/Images/" + imageName, UriKind.RelativeOrAbsolute);
                     image.EndInit();
                     // Set through WpfAnimatedGif so the GIF plays frame by frame; a plain Source
                     // would show only the first frame.

@@ -315,7 +315,7 @@ namespace K_Visor_Viewer.HelpPopup
             foreach (var viewMapStep in _viewerScreenMapSteps)
                 viewMapStep.Complete = false;
 
-            CurrentMapStep = MapStep.Step1Start;
+            _currentMapStep = _mainScreenCurrentMapStep = _viewerScreenCurrentMapStep = MapStep.Step1Start;
         }
 
         /// <summary>
@@ -389,14 +389,15 @@ namespace K_Visor_Viewer.HelpPopup
         }
 
         /// <summary>
-        /// Stops only the start delay and hides the hint. The next-popup and after-complete timers
-        /// keep running.
+        /// Stops the start delay, the next-popup and after-complete timers, and hides the hint.
         /// </summary>
         public void PauseAllPopups()
         {
             if (_showHelpMode == HelpMode.Never) return;
 
             _instance._startDelayTimer.Stop();
+            _instance._nextPopupTimer.Stop();
+            _instance._afterCompleteDelayTimer.Stop();
             HelpPopupController.Instance.StopShowHint();
         }
 

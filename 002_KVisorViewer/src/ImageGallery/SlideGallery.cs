@@ -169,7 +169,7 @@ namespace K_Visor_Viewer.ImageGallery
         /// <summary>
         /// Tiles start at _sideIndent, each _widthItem wide, and positions up to the indent snap to
         /// picture 0. E.g. indent 100, width 1000, pos 1400: slot [1100,2100) gives index 1, and
-        /// 300 &lt; 700, so it snaps to 1100.
+        /// 300 &lt; 700, so it snaps to 1100; pos 1800 snaps to 2100 and gives index 2.
         /// </summary>
         private void FindNeedPosAndUpdateCurrentIndex(double currentPos, out double needPos, out int indexCurrentPicture)
         {
@@ -190,6 +190,8 @@ namespace K_Visor_Viewer.ImageGallery
                 }
 
                 needPos = (endPos - currentPos) < (currentPos - startPos) ? endPos : startPos;
+                // Snapping to the slot's end shows the next picture.
+                if (needPos == endPos) indexCurrentPicture += 1;
             }
         }
 

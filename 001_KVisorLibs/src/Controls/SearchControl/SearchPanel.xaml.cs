@@ -289,20 +289,27 @@ namespace K_Visor_Libs.Controls.SearchControl
         /// </summary>
         private void UnsubscribeFromAllEvents()
         {
-            // Each combined delegate is removed through the public event, so it is detached from
-            // both the private field and the inner control.
+            // Each recorded handler is removed one by one through the public event, so it is
+            // detached from both the private field and the inner control; the inner control
+            // matches single handlers only, not a combined delegate.
             if (_searchName != null)
-                Search -= _searchName;
+                foreach (MouseButtonEventHandler handler in _searchName.GetInvocationList())
+                    Search -= handler;
             if (_searchBoxPreviewKeyUp != null)
-                SearchBoxPreviewKeyUp -= _searchBoxPreviewKeyUp;
+                foreach (KeyEventHandler handler in _searchBoxPreviewKeyUp.GetInvocationList())
+                    SearchBoxPreviewKeyUp -= handler;
             if (_searchBoxTextChanged != null)
-                SearchTextChanged -= _searchBoxTextChanged;
+                foreach (TextChangedEventHandler handler in _searchBoxTextChanged.GetInvocationList())
+                    SearchTextChanged -= handler;
             if (_clearSearchMouseDown != null)
-                ClearResults -= _clearSearchMouseDown;
+                foreach (MouseButtonEventHandler handler in _clearSearchMouseDown.GetInvocationList())
+                    ClearResults -= handler;
             if (_searchLeftClick != null)
-                PreviousResult -= _searchLeftClick;
+                foreach (MouseButtonEventHandler handler in _searchLeftClick.GetInvocationList())
+                    PreviousResult -= handler;
             if (_searchRightClick != null)
-                NextResult -= _searchRightClick;
+                foreach (MouseButtonEventHandler handler in _searchRightClick.GetInvocationList())
+                    NextResult -= handler;
         }
 
         /// <summary>
