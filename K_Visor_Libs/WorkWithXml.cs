@@ -70,33 +70,33 @@ namespace K_Visor_Libs
         {
             // For an unlisted app type or language the matching part stays empty, and the result
             // then points at the base directory or a folder rather than a file.
-            string pathKPath = string.Empty;
+            string languagesFolder = string.Empty;
             switch (appType)
             {
                 case KVisorAppType.FileManager:
-                    pathKPath = @"Languages\";
+                    languagesFolder = @"Languages\";
                     break;
                 case KVisorAppType.Viewer:
-                    pathKPath = @"LanguagesViewer\";
+                    languagesFolder = @"LanguagesViewer\";
                     break;
             }
 
-            string pathLanguagePath = string.Empty;
+            string languageFileName = string.Empty;
             switch (language)
             {
                 case Language.German:
-                    pathLanguagePath = "German.xml";
+                    languageFileName = "German.xml";
                     break;
                 case Language.Russian:
-                    pathLanguagePath = "Russian.xml";
+                    languageFileName = "Russian.xml";
                     break;
                 case Language.English:
-                    pathLanguagePath = "English.xml";
+                    languageFileName = "English.xml";
                     break;
             }
             // The path is resolved against the application base directory, not the current working
             // directory.
-            return AppDomain.CurrentDomain.BaseDirectory + pathKPath + pathLanguagePath;
+            return AppDomain.CurrentDomain.BaseDirectory + languagesFolder + languageFileName;
         }
 
         /// <summary>
@@ -129,14 +129,14 @@ namespace K_Visor_Libs
         /// <summary>
         /// Метод, дешифрующий XML документ согласно ключам, хранящимся в классе <see cref="SecurityKeys"/>
         /// </summary>
-        /// <param name="xmlPaht">Место, откуда будет считываться зашированный файл</param>
-        public static XmlDocument DecryptXmlDocument(String xmlPaht)
+        /// <param name="xmlPath">Место, откуда будет считываться зашированный файл</param>
+        public static XmlDocument DecryptXmlDocument(String xmlPath)
         {
             // The reader detects the file's encoding from its byte order mark.
-            StreamReader objReader = new StreamReader(xmlPaht, true);
-            string sLine = objReader.ReadToEnd();
+            StreamReader objReader = new StreamReader(xmlPath, true);
+            string encryptedInput = objReader.ReadToEnd();
             objReader.Close();
-            string decryptedInput = CryptoService.DecryptString(sLine);
+            string decryptedInput = CryptoService.DecryptString(encryptedInput);
 
             XmlDocument document = new XmlDocument();
             // With no resolver set, external DTDs and entities in the decrypted text are not

@@ -22,7 +22,7 @@ namespace K_Visor_Libs.SecurityService
             // Класс, используемый для шифрования, - RSACryptoServiceProvider
             RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider(dwKeySize);
 
-            // В файле CryptoProviderKeys.cs мы задали поля, содержащие ключи шифрования
+            // В классе SecurityKeys заданы поля, содержащие ключи шифрования
             rsaCryptoServiceProvider.FromXmlString(SecurityKeys.EncryptKey);
 
             // 1Kb key = 128 Byte and cache
@@ -93,7 +93,7 @@ namespace K_Visor_Libs.SecurityService
             }
             // The decrypted blocks are joined before decoding, because the UTF-32 bytes of one
             // character may have been split across two blocks.
-            return System.Text.Encoding.UTF32.GetString(arrayList.ToArray(Type.GetType("System.Byte")) as byte[]);
+            return System.Text.Encoding.UTF32.GetString(arrayList.ToArray(typeof(byte)) as byte[]);
         }
     }
 }

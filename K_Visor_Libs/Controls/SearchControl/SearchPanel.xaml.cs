@@ -33,7 +33,7 @@ namespace K_Visor_Libs.Controls.SearchControl
         /// <summary>
         /// Событие нажатия на кнопку "Поиск".
         /// </summary>
-        private event MouseButtonEventHandler _searchName;
+        private event MouseButtonEventHandler _searchMouseDown;
 
         /// <summary>
         /// Событие нажатия на кнопку "Поиск"
@@ -44,12 +44,12 @@ namespace K_Visor_Libs.Controls.SearchControl
             // private delegate, so the panel can raise the handler itself or detach it later.
             add
             {
-                _searchName += value;
+                _searchMouseDown += value;
                 SearchButton.MouseDown += value;
             }
             remove
             {
-                _searchName -= value;
+                _searchMouseDown -= value;
                 SearchButton.MouseDown -= value;
             }
         }
@@ -123,7 +123,7 @@ namespace K_Visor_Libs.Controls.SearchControl
         /// <summary>
         /// Событие: нажатие левой кнопки навигации по результатам.
         /// </summary>
-        private event MouseButtonEventHandler _searchLeftClick;
+        private event MouseButtonEventHandler _previousResultMouseDown;
 
         /// <summary>
         /// Событие: нажатие левой кнопки навигации по результатам
@@ -132,12 +132,12 @@ namespace K_Visor_Libs.Controls.SearchControl
         {
             add
             {
-                _searchLeftClick += value;
+                _previousResultMouseDown += value;
                 PrevResultButton.MouseDown += value;
             }
             remove
             {
-                _searchLeftClick -= value;
+                _previousResultMouseDown -= value;
                 PrevResultButton.MouseDown -= value;
             }
         }
@@ -145,7 +145,7 @@ namespace K_Visor_Libs.Controls.SearchControl
         /// <summary>
         /// Событие: нажатие правой кнопки навигации по результатам.
         /// </summary>
-        private event MouseButtonEventHandler _searchRightClick;
+        private event MouseButtonEventHandler _nextResultMouseDown;
 
         /// <summary>
         /// Событие: нажатие правой кнопки навигации по результатам
@@ -154,12 +154,12 @@ namespace K_Visor_Libs.Controls.SearchControl
         {
             add
             {
-                _searchRightClick += value;
+                _nextResultMouseDown += value;
                 NextResultButton.MouseDown += value;
             }
             remove
             {
-                _searchRightClick -= value;
+                _nextResultMouseDown -= value;
                 NextResultButton.MouseDown -= value;
             }
         }
@@ -292,8 +292,8 @@ namespace K_Visor_Libs.Controls.SearchControl
             // Each recorded handler is removed one by one through the public event, so it is
             // detached from both the private field and the inner control; the inner control
             // matches single handlers only, not a combined delegate.
-            if (_searchName != null)
-                foreach (MouseButtonEventHandler handler in _searchName.GetInvocationList())
+            if (_searchMouseDown != null)
+                foreach (MouseButtonEventHandler handler in _searchMouseDown.GetInvocationList())
                     Search -= handler;
             if (_searchBoxPreviewKeyUp != null)
                 foreach (KeyEventHandler handler in _searchBoxPreviewKeyUp.GetInvocationList())
@@ -304,11 +304,11 @@ namespace K_Visor_Libs.Controls.SearchControl
             if (_clearSearchMouseDown != null)
                 foreach (MouseButtonEventHandler handler in _clearSearchMouseDown.GetInvocationList())
                     ClearResults -= handler;
-            if (_searchLeftClick != null)
-                foreach (MouseButtonEventHandler handler in _searchLeftClick.GetInvocationList())
+            if (_previousResultMouseDown != null)
+                foreach (MouseButtonEventHandler handler in _previousResultMouseDown.GetInvocationList())
                     PreviousResult -= handler;
-            if (_searchRightClick != null)
-                foreach (MouseButtonEventHandler handler in _searchRightClick.GetInvocationList())
+            if (_nextResultMouseDown != null)
+                foreach (MouseButtonEventHandler handler in _nextResultMouseDown.GetInvocationList())
                     NextResult -= handler;
         }
 
@@ -362,8 +362,8 @@ namespace K_Visor_Libs.Controls.SearchControl
         {
             // Enter raises the search handlers directly with null arguments, the same as a search
             // button click.
-            if (keyEventArgs.Key == Key.Return && _searchName != null)
-                _searchName(null, null);
+            if (keyEventArgs.Key == Key.Return && _searchMouseDown != null)
+                _searchMouseDown(null, null);
         }
 
         private void DefaultOnSearchTextChanged(object sender, TextChangedEventArgs textChangedEventArgs)
