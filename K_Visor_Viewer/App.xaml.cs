@@ -15,8 +15,6 @@ namespace K_Visor_Viewer
     {
         // Private members
         private readonly Timer _cursorTimer = new Timer();
-        private int pX = 0;
-        private int pY = 0;
         private int _spX;
         private int _spY;
 

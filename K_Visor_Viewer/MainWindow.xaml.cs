@@ -134,7 +134,7 @@ namespace K_Visor_Viewer
         private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)
         {
             HelpPopupController.HelpPopupCollection = new List<IHelpPopup> { new HelpPopupImage(), new HelpPopupText(_languageData) };
-            HelpPopupController.Instance.DarkenBackgroudWhenHintWereShown(this, new SolidColorBrush(Color.FromArgb(150, 0, 0, 0)));
+            HelpPopupController.Instance.DarkenBackgroundWhenHintWereShown(this, new SolidColorBrush(Color.FromArgb(150, 0, 0, 0)));
             TutorialPopupMap.Instance.StartTutorial(HelpPopupController.TutorialScreen.Main,
                 _hints == 1 ? TutorialPopupMap.HelpMode.Once : TutorialPopupMap.HelpMode.Never, TUTORIAL_DELAY);
 

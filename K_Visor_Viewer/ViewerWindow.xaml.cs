@@ -55,7 +55,7 @@ namespace K_Visor_Viewer
 
         public static Language LanguagePopups = K_Visor_Libs.Language.Undefined;
         public static int Hints = -1;
-        private int _first;
+        private int _visitorState;
         private readonly XmlDocument _languageViewerData;
 
         #region singleton implementation
@@ -136,8 +136,7 @@ namespace K_Visor_Viewer
         {
             // The region is bound to the sensor on every show and unbound in CloseViewer, so a
             // hidden viewer does not take Kinect input.
-            var b = new Binding("Kinect") { Source = SensorChooser };
-            BindingOperations.SetBinding(MainKinectRegion, KinectRegion.KinectSensorProperty, b);
+            BindingOperations.SetBinding(MainKinectRegion, KinectRegion.KinectSensorProperty, new Binding("Kinect") { Source = SensorChooser });
 
             Show();
 
@@ -224,7 +223,7 @@ namespace K_Visor_Viewer
 
         private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)
         {
-            HelpPopupController.Instance.DarkenBackgroudWhenHintWereShown(this, new SolidColorBrush(Color.FromArgb(150, 0, 0, 0)));
+            HelpPopupController.Instance.DarkenBackgroundWhenHintWereShown(this, new SolidColorBrush(Color.FromArgb(150, 0, 0, 0)));
         }
 
         #endregion
@@ -341,9 +340,9 @@ namespace K_Visor_Viewer
 
                 if (!nodeContent.Equals(""))
                 {
-                    var nodes = nodeContent.Split(';');
+                    var imageNames = nodeContent.Split(';');
 
-                    foreach (var node2 in nodes)
+                    foreach (var imageName in imageNames)
                     {
                         // Each image is a full-work-area tile, so the horizontal offset divided by
                         // the width gives the image index. Clicking any tile closes the viewer.
@@ -357,21 +356,19 @@ namespace K_Visor_Viewer
 
                         try
                         {
-                            var imgPath = node2;
+                            var imgPath = imageName;
 
                             //Check if node has absolute path
-                            if (!node2.Contains(":\\"))
-                                imgPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "Image") + "\\" + node2;
+                            if (!imageName.Contains(":\\"))
+                                imgPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "Image") + "\\" + imageName;
 
                             // A bad path leaves the tile without a background but keeps it in the
                             // list, so tile positions still match the ';' list.
-                            var i = new ImageBrush
+                            currentImage.Background = new ImageBrush
                                 {
                                     ImageSource = new BitmapImage(new Uri(imgPath)),
                                     Stretch = Stretch.Uniform
                                 };
-
-                            currentImage.Background = i;
                         }
                         catch
                         {
@@ -466,16 +463,16 @@ namespace K_Visor_Viewer
             var primarySkeleton = allSkeletons.FirstOrDefault(s => s.TrackingState == SkeletonTrackingState.Tracked);
             if (primarySkeleton != null)
             {
-                // _first: 0 means no visitor seen yet, 1 means a visitor is present, 2 means the
-                // visitor left. The tutorial starts again only when a visitor returns after
+                // _visitorState: 0 means no visitor seen yet, 1 means a visitor is present, 2 means
+                // the visitor left. The tutorial starts again only when a visitor returns after
                 // leaving.
-                if (_first == 0)
-                    _first = 1;
+                if (_visitorState == 0)
+                    _visitorState = 1;
 
-                if (Hints == 1 && _first == 2)
+                if (Hints == 1 && _visitorState == 2)
                 {
                     TutorialPopupMap.Instance.StartTutorial(HelpPopupController.TutorialScreen.Viewer, TutorialPopupMap.HelpMode.Once, 2, true);
-                    _first = 1;
+                    _visitorState = 1;
                 }
                 SetIdleTimerStateOff();
 
@@ -615,7 +612,7 @@ namespace K_Visor_Viewer
                     MainKinectRegion.IsCursorVisible = true;
                 }
 
-                _first = 2;
+                _visitorState = 2;
                 //Start timer
                 if (Math.Abs(IdleTimer.Interval - 100) > 0.1 && !_idleMode)
                     IdleTimer.Start();
@@ -642,10 +639,7 @@ namespace K_Visor_Viewer
             ColorImagePoint colorPoint = SensorChooser.Kinect.CoordinateMapper.MapDepthPointToColorPoint(SensorChooser.Kinect.DepthStream.Format, depthPoint, SensorChooser.Kinect.ColorStream.Format);
 
             // map back to skeleton.Width & skeleton.Height
-            int colorX = colorPoint.X;
-            int colorY = colorPoint.Y;
-
-            return new Point((int)(164 * colorX / 640.0), 120 * colorY / 480);
+            return new Point((int)(164 * colorPoint.X / 640.0), 120 * colorPoint.Y / 480);
         }
 
         private void zoomGrid_KeyUp(object sender, KeyEventArgs e)

@@ -109,7 +109,7 @@ namespace K_Visor_Viewer.HelpPopup
                                 // One-shot: the timer restarts only when all popups report Visible
                                 // again.
                                 _instance._darkenTimer.Stop();
-                                _instance.DarkenBackgroud(false);
+                                _instance.DarkenBackground(false);
                             };
                     foreach (var helpPopup in HelpPopupCollection)
                     {
@@ -151,7 +151,7 @@ namespace K_Visor_Viewer.HelpPopup
             _visibilityAllPopups = visibility;
             // Hiding removes the darkening at once; showing keeps it until the timer ticks.
             if (visibility == VisibilityStateWindow.Invisible)
-                DarkenBackgroud(false);
+                DarkenBackground(false);
             if (visibility == VisibilityStateWindow.Visible)
                 _instance._darkenTimer.Start();
         }
@@ -206,7 +206,7 @@ namespace K_Visor_Viewer.HelpPopup
         {
             foreach (var helpPopup in HelpPopupCollection)
             {
-                DarkenBackgroud(true);
+                DarkenBackground(true);
                 helpPopup.ChangeTypeAnimationInStoryboard(VisibilityStateWindow.Visible);
             }
         }
@@ -220,13 +220,13 @@ namespace K_Visor_Viewer.HelpPopup
         /// <summary>
         /// Both values must be non-null or darkening does nothing.
         /// </summary>
-        public void DarkenBackgroudWhenHintWereShown(FrameworkElement backgroundControl, SolidColorBrush darkenColor)
+        public void DarkenBackgroundWhenHintWereShown(FrameworkElement backgroundControl, SolidColorBrush darkenColor)
         {
            _backgroundControl = backgroundControl;
            _darkenBrush = darkenColor;
         }
 
-        void DarkenBackgroud(bool darken = true)
+        void DarkenBackground(bool darken = true)
         {
             if (_backgroundControl != null && _darkenBrush != null)
                 _backgroundControl.OpacityMask = !darken ? null : _darkenBrush;
@@ -255,9 +255,9 @@ namespace K_Visor_Viewer.HelpPopup
 
         private event KeyEventHandler _keyUp = delegate { };
         /// <summary>
-        /// Despite the name, the handler receives every key release, not only Escape.
+        /// Handlers receive every key release in the popups present now.
         /// </summary>
-        public event KeyEventHandler KeyEscUp
+        public event KeyEventHandler KeyUp
         {
             add
             {

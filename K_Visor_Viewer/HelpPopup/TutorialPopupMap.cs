@@ -44,8 +44,8 @@ namespace K_Visor_Viewer.HelpPopup
         #region Public
 
         private HelpMode _showHelpMode;
-        private bool _screen1TutorialStarted;
-        private bool _screen2TutorialStarted;
+        private bool _mainScreenTutorialStarted;
+        private bool _viewerScreenTutorialStarted;
 
         #endregion
 
@@ -111,15 +111,15 @@ namespace K_Visor_Viewer.HelpPopup
                 switch (_currentTutorialScreen)
                 {
                     case HelpPopupController.TutorialScreen.Main:
-                        if (!_screen1TutorialStarted)
-                            _screen1TutorialStarted = true;
+                        if (!_mainScreenTutorialStarted)
+                            _mainScreenTutorialStarted = true;
 
                         _currentListMapSteps = _mainScreenMapSteps;
                         _currentMapStep = _mainScreenCurrentMapStep;
                         break;
                     case HelpPopupController.TutorialScreen.Viewer:
-                        if (!_screen2TutorialStarted)
-                            _screen2TutorialStarted = true;
+                        if (!_viewerScreenTutorialStarted)
+                            _viewerScreenTutorialStarted = true;
 
                         _currentListMapSteps = _viewerScreenMapSteps;
                         _currentMapStep = _viewerScreenCurrentMapStep;
@@ -290,10 +290,10 @@ namespace K_Visor_Viewer.HelpPopup
             switch (CurrentTutorialScreen)
             {
                 case HelpPopupController.TutorialScreen.Main:
-                    if (!_screen1TutorialStarted) exceptionNeed = true;
+                    if (!_mainScreenTutorialStarted) exceptionNeed = true;
                     break;
                 case HelpPopupController.TutorialScreen.Viewer:
-                    if (!_screen2TutorialStarted) exceptionNeed = true;
+                    if (!_viewerScreenTutorialStarted) exceptionNeed = true;
                     break;
                 case HelpPopupController.TutorialScreen.None:
                     exceptionNeed = true;
@@ -306,8 +306,8 @@ namespace K_Visor_Viewer.HelpPopup
 
         private void ClearExistTutorial()
         {
-            _screen1TutorialStarted = false;
-            _screen2TutorialStarted = false;
+            _mainScreenTutorialStarted = false;
+            _viewerScreenTutorialStarted = false;
 
             foreach (var mainMapStep in _mainScreenMapSteps)
                 mainMapStep.Complete = false;

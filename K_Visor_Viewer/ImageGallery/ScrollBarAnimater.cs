@@ -10,7 +10,7 @@ namespace K_Visor_Viewer.ImageGallery
     /// </summary>
     class ScrollBarAnimater : UIElement
     {
-        private ScrollViewer sv;
+        private ScrollViewer _scrollViewer;
 
         public double ScrollOffset
         {
@@ -25,12 +25,12 @@ namespace K_Visor_Viewer.ImageGallery
         private static void OnScrollOffsetChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
         {
             var controller = obj as ScrollBarAnimater;
-            if (controller != null) controller.sv.ScrollToHorizontalOffset(controller.ScrollOffset);
+            if (controller != null) controller._scrollViewer.ScrollToHorizontalOffset(controller.ScrollOffset);
         }
 
         public ScrollBarAnimater(ScrollViewer scrollViewer)
         {
-            sv = scrollViewer;
+            _scrollViewer = scrollViewer;
         }
 
         /// <summary>

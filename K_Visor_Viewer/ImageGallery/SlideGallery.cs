@@ -109,12 +109,12 @@ namespace K_Visor_Viewer.ImageGallery
                 return;
             }
 
-            var db = new DoubleAnimation(originalPosition, needPosition, TimeSpan.FromMilliseconds(200));
+            var animation = new DoubleAnimation(originalPosition, needPosition, TimeSpan.FromMilliseconds(200));
 
             // The index changes only when the animation completes, not when it starts.
-            db.Completed += (sender1, args) => IndexCurrentPicture += 1;
+            animation.Completed += (animationSender, args) => IndexCurrentPicture += 1;
 
-            _scrollBarAnimater.BeginHorizontalScrollAnimation(db);
+            _scrollBarAnimater.BeginHorizontalScrollAnimation(animation);
         }
 
         /// <summary>
@@ -139,9 +139,7 @@ namespace K_Visor_Viewer.ImageGallery
             _listBox.ScrollIntoView(firstListBoxItem);
             _scrollViewer.UpdateLayout();
 
-            var widthSideIndent = _scrollViewer.HorizontalOffset;
-
-            return widthSideIndent;
+            return _scrollViewer.HorizontalOffset;
         }
 
         /// <summary> 
@@ -153,12 +151,12 @@ namespace K_Visor_Viewer.ImageGallery
             int indexCurrentPicture;
             FindNeedPosAndUpdateCurrentIndex(currentPos, out needPos, out indexCurrentPicture);
 
-            var db = new DoubleAnimation(currentPos, needPos, TimeSpan.FromMilliseconds(200));
+            var animation = new DoubleAnimation(currentPos, needPos, TimeSpan.FromMilliseconds(200));
 
-            db.Completed +=
+            animation.Completed +=
                 (sender, args) => IndexCurrentPicture = indexCurrentPicture;
 
-            _scrollBarAnimater.BeginHorizontalScrollAnimation(db);
+            _scrollBarAnimater.BeginHorizontalScrollAnimation(animation);
         }
 
         private void ScrollViewerOnHandPointerCaptured(object sender, EventArgs eventArgs)
